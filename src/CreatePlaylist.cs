@@ -255,6 +255,7 @@ namespace MPlayListManager
 			this.listView1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.listView1.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.Nonclickable;
 			this.listView1.Location = new System.Drawing.Point(0, 0);
+			this.listView1.MultiSelect = false;
 			this.listView1.Name = "listView1";
 			this.listView1.Size = new System.Drawing.Size(240, 217);
 			this.listView1.TabIndex = 0;
