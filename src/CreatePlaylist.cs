@@ -873,6 +873,9 @@ namespace MPlayListManager
 							bSave = false;
 							return;
 						}
+						// A save that went through has closed and disposed the form already.
+						if (this.IsDisposed)
+							return;
 					}//if file user wants to save
 				}//if items in list != null
 			}//if not saved
