@@ -22,6 +22,9 @@ namespace MPlayListManager
 		private static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, 
 			ref SHFILEINFO psfi, uint cbfileInfo, uint uFlags);
 
+		[DllImport("coredll.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
+
 		private struct SHFILEINFO
 		{
 			public IntPtr hIcon;
@@ -40,13 +43,15 @@ namespace MPlayListManager
 		{
 			SHFILEINFO shFileInfo= new SHFILEINFO();
 			
-			// Asks the shell for the small icon handle in hIcon. The caller disposes the returned
-			// Icon.
+			// Asks the shell for the small icon handle in hIcon. The returned Icon is a copy, so the
+			// shell's handle is destroyed here and the caller disposes the copy.
 			SHGetFileInfo(fullFileName, 0, ref shFileInfo, (uint)Marshal.SizeOf(shFileInfo),
 				SHGFI_Icon | SHGFI_SmallIcon);
 			
 
-			return Icon.FromHandle(shFileInfo.hIcon);
+			Icon icon = (Icon)Icon.FromHandle(shFileInfo.hIcon).Clone();
+			DestroyIcon(shFileInfo.hIcon);
+			return icon;
 		
 		}//end of GetFileIcon
 
@@ -57,7 +62,9 @@ namespace MPlayListManager
 			SHGetFileInfo(fullFileName, 0, ref shFileInfo, (uint)Marshal.SizeOf(shFileInfo),
 				SHGFI_Icon );
 
-			return Icon.FromHandle(shFileInfo.hIcon);
+			Icon icon = (Icon)Icon.FromHandle(shFileInfo.hIcon).Clone();
+			DestroyIcon(shFileInfo.hIcon);
+			return icon;
 		}
 
 		public static string GetApplicationPath()

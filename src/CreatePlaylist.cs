@@ -571,6 +571,7 @@ namespace MPlayListManager
 				{
 					MessageBox.Show("The filename file already exists","Save");
 					bExit = false;
+					bSave = false;
 					return;
 				}
 				xml.Save(apppath+"\\"+textBox1.Text+".asx");
@@ -602,7 +603,8 @@ namespace MPlayListManager
 			{
 				case 1:
 					extFile = ".m3u";
-					encFormat = Encoding.ASCII;
+					// UTF-8 without a byte-order mark, the encoding FillTableFromM3U reads.
+					encFormat = new System.Text.UTF8Encoding(false);
 					break;
 				case 2:
 					extFile = ".pdl";
@@ -624,6 +626,7 @@ namespace MPlayListManager
 				{
 					MessageBox.Show("The filename file already exists","Save");
 					bExit = false;
+					bSave = false;
 					return;
 				}
 				// The target was just checked not to exist, so overwrite is false.

@@ -1,7 +1,8 @@
 /*
  * Stand-in for coredll.dll, the Windows CE core library: only SHGetFileInfo, the shell's icon
- * lookup that CommonFunc calls. Built as libcoredll.so, where Mono finds it by the DllImport's
- * name. Every file gets a blank icon: under Mono an icon handle is a libgdiplus bitmap.
+ * lookup that CommonFunc calls, and DestroyIcon, which frees the icon it answered. Built as
+ * libcoredll.so, where Mono finds it by the DllImport's name. Every file gets a blank icon:
+ * under Mono an icon handle is a libgdiplus bitmap.
  */
 #include <stddef.h>
 #include <stdint.h>
@@ -19,6 +20,7 @@ typedef struct
 
 extern int GdipCreateBitmapFromScan0(int width, int height, int stride, int format,
 	uint8_t *scan0, void **bitmap);
+extern int GdipDisposeImage(void *image);
 
 /* Puts a blank icon, 16 pixels for SHGFI_SMALLICON, else 32, into hIcon. */
 void *SHGetFileInfo(const char *pszPath, uint32_t dwFileAttributes, SHFILEINFO *psfi,
@@ -30,4 +32,10 @@ void *SHGetFileInfo(const char *pszPath, uint32_t dwFileAttributes, SHFILEINFO *
 		return NULL;
 	psfi->hIcon = bitmap;
 	return (void *)1;
+}
+
+/* Frees an icon that SHGetFileInfo answered; nonzero on success. */
+int DestroyIcon(void *hIcon)
+{
+	return GdipDisposeImage(hIcon) == 0;
 }

@@ -64,16 +64,16 @@ namespace MPlayListManager.Tests
 		[InlineData(2, ".pdl")]
 		public void SaveWritesTheChosenFormatAndTheMainWindowListsIt(int format, string ext)
 		{
-			CreatePlaylist playlist = NewPlaylist("a.mp3", "b.wma");
+			CreatePlaylist playlist = NewPlaylist("a.mp3", "\u00e9.wma");
 			((ComboBox)Ui.Field(playlist, "comboBox1")).SelectedIndex = format;
 			Ui.Toolbar(playlist, 3);
 
 			Assert.True(playlist.IsDisposed);
 			Assert.Contains(name + ext + "|" + Ui.AppPath, Ui.Rows(main));
 			byte[] saved = File.ReadAllBytes(Ui.AppPath + name + ext);
-			string lines = "\\Music\\a.mp3" + Environment.NewLine + "\\Music\\b.wma" + Environment.NewLine;
+			string lines = "\\Music\\a.mp3" + Environment.NewLine + "\\Music\\\u00e9.wma" + Environment.NewLine;
 			if (format == 1)
-				Assert.Equal(Encoding.ASCII.GetBytes(lines), saved);
+				Assert.Equal(new UTF8Encoding(false).GetBytes(lines), saved);
 			if (format == 2)
 				Assert.Equal(new UnicodeEncoding(false, false).GetBytes(lines), saved);
 			if (format == 0)
@@ -83,7 +83,7 @@ namespace MPlayListManager.Tests
 				Assert.Equal("3.0", xml.DocumentElement.GetAttribute("VERSION"));
 				Assert.Equal("Encoding", ((XmlElement)xml.SelectSingleNode("/ASX/PARAM")).GetAttribute("NAME"));
 				XmlNodeList refs = xml.SelectNodes("/ASX/ENTRY/REF/@HREF");
-				Assert.Equal(new[] { "\\Music\\a.mp3", "\\Music\\b.wma" }, new[] { refs[0].Value, refs[1].Value });
+				Assert.Equal(new[] { "\\Music\\a.mp3", "\\Music\\\u00e9.wma" }, new[] { refs[0].Value, refs[1].Value });
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace MPlayListManager.Tests
 			Assert.False(playlist.IsDisposed);
 			Assert.Equal("old", File.ReadAllText(Ui.AppPath + name + ext));
 			Assert.DoesNotContain(name + ext + "|" + Ui.AppPath, Ui.Rows(main));
-			Ui.Answer(DialogResult.No, playlist.Close);
+			Assert.Equal(new[] { "Save changed to the playlist before closing?" }, Ui.Answer(DialogResult.No, playlist.Close));
 		}
 
 		[Theory]
