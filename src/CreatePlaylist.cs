@@ -52,7 +52,7 @@ namespace MPlayListManager
 		private int index=0;
 		private System.Windows.Forms.ImageList imageList2;
 		private bool isVGA = false;
-		private IAddMainForm addMainMenu;
+		private IAddMainForm mainForm;
 		private string fullFileName;
 		/// <summary>
 		/// True when an existing file was opened. Saving then overwrites fullFileName instead of
@@ -322,9 +322,9 @@ namespace MPlayListManager
 		#endregion
 
 		/// <summary>
-		/// Constructor for a new playlist. iaddres is told the name of the saved file.
+		/// Constructor for a new playlist. mainForm is told the name of the saved file.
 		/// </summary>
-		public CreatePlaylist(IAddMainForm iaddres)
+		public CreatePlaylist(IAddMainForm mainForm)
 		{
 			InitializeComponent();
 			comboBox1.SelectedIndex = 0;
@@ -348,7 +348,7 @@ namespace MPlayListManager
 				toolBar1.ImageList = imageList1;
 			}
 			listView1.SmallImageList = image;
-			addMainMenu = iaddres;
+			this.mainForm = mainForm;
 			textBox1.ReadOnly = false;
 			bEdit = false;
 		}
@@ -576,7 +576,7 @@ namespace MPlayListManager
 				}
 				xml.Save(apppath+"\\"+textBox1.Text+".asx");
 				// The main form learns of the new file before this form closes.
-				this.addMainMenu.AddMainForm(textBox1.Text+".asx",apppath);
+				this.mainForm.AddMainForm(textBox1.Text+".asx",apppath);
 				bExit = true;
 				this.Close();
 			}
@@ -632,7 +632,7 @@ namespace MPlayListManager
 				// The target was just checked not to exist, so overwrite is false.
 				File.Copy(CommonFunc.GetApplicationPath()+"\\"+"temp",CommonFunc.GetApplicationPath()+"\\"+textBox1.Text+extFile,false);
 				File.Delete(CommonFunc.GetApplicationPath()+"\\"+"temp");
-				this.addMainMenu.AddMainForm(textBox1.Text+extFile,CommonFunc.GetApplicationPath());
+				this.mainForm.AddMainForm(textBox1.Text+extFile,CommonFunc.GetApplicationPath());
 				bExit = true;
 				this.Close();
 			}
