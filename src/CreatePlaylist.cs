@@ -364,8 +364,7 @@ namespace MPlayListManager
 
 			SizeF size = this.CurrentAutoScaleDimensions;
 			this.fullFileName = fullFileName;
-			// Single | on bools evaluates both sides and gives the same result as ||.
-			if (size.Height == 192| size.Height == 128)
+			if (size.Height == 192 || size.Height == 128)
 				isVGA = true;
 			if (isVGA)
 			{
@@ -426,8 +425,7 @@ namespace MPlayListManager
 
 		private void menuItem1_Click(object sender, System.EventArgs e)
 		{
-			IAddResult iaddres = this;
-			AddFile addfile = new AddFile(iaddres,"*.wav|*.mp3|*.wma|*.mid|*.ogg|*.mp1|*mp2");
+			AddFile addfile = new AddFile(this,"*.wav|*.mp3|*.wma|*.mid|*.ogg|*.mp1|*mp2");
 			addfile.Owner = this;
 			addfile.Show();
 		}
@@ -454,7 +452,7 @@ namespace MPlayListManager
 					ListView.SelectedIndexCollection io = listView1.SelectedIndices;
 					foreach (int i in io)
 					{
-						ListViewItem item1 = (ListViewItem)listView1.Items[i];
+						ListViewItem item1 = listView1.Items[i];
 						listView1.Items.Remove(item1);
 						bChange = true;
 					}
@@ -471,7 +469,7 @@ namespace MPlayListManager
 						{
 							// Keeps the remove and insert from redrawing in between.
 							listView1.BeginUpdate();
-							ListViewItem item = (ListViewItem)listView1.Items[i];
+							ListViewItem item = listView1.Items[i];
 							listView1.Items.Remove(item);
 							// The row moves to i-1 and its old upper neighbour shifts to i, e.g.
 							// row 2 becomes row 1. Selection follows the moved row.
@@ -491,7 +489,7 @@ namespace MPlayListManager
 						if (i != listView1.Items.Count-1)
 						{
 							listView1.BeginUpdate();
-							ListViewItem item = (ListViewItem)listView1.Items[i];
+							ListViewItem item = listView1.Items[i];
 							listView1.Items.Remove(item);
 							listView1.Items.Insert(i+1,item);
 							listView1.Items[i].Selected = false;
@@ -736,7 +734,7 @@ namespace MPlayListManager
 			ListView.SelectedIndexCollection io = listView1.SelectedIndices;
 			foreach (int i in io)
 			{
-				ListViewItem item = (ListViewItem)listView1.Items[i];
+				ListViewItem item = listView1.Items[i];
 				listView1.Items.Remove(item);
 				bChange = true;
 			}
@@ -768,7 +766,7 @@ namespace MPlayListManager
 				{
 					XmlNode att = node.SelectSingleNode("REF");
 					// Takes the first attribute of REF whatever its name.
-					XmlAttribute attr = (XmlAttribute)att.Attributes[0];
+					XmlAttribute attr = att.Attributes[0];
 					string link = attr.Value;
 
 					string [] links = link.Split('\\');
@@ -794,7 +792,7 @@ namespace MPlayListManager
 					{
 						//if location contains small letters eg.  ref
 						XmlNode att = node.SelectSingleNode("ref");
-						XmlAttribute attr = (XmlAttribute)att.Attributes[0];
+						XmlAttribute attr = att.Attributes[0];
 						string link = attr.Value;
 						string [] links = link.Split('\\');
 						string fileName = links[links.Length-1];
